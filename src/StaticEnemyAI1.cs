@@ -91,6 +91,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 			model.animation.Stop(attackAnim.name);
 			model.animation.Play(deathAnimation.name);
 			Destroy(EnemyDestroy,5.5f);
+			return;
 		}
 		
 	 	// Pause stops every clip and freezes the body; nothing else runs until unpause.

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// An enemy's patrol, enabled by PlayerProximitySwitch while the player is far.
+/// </summary>
+public class PatrolJavaScript : MonoBehaviour {
+}
