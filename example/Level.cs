@@ -47,7 +47,7 @@ public static class Level {
 		mainMenu = level == 0;
 		if (mainMenu)
 			return;
-		var skin = new GUISkin { name = "Skin", customStyles = Enumerable.Range(0, 23).Select(i => new GUIStyle { name = i.ToString() }).ToArray() };
+		var skin = new GUISkin { customStyles = Enumerable.Range(0, 23).Select(i => new GUIStyle { name = i.ToString() }).ToArray() };
 		var menu = Texture("MainMenuBG");
 		var click = new AudioClip { name = "Click" };
 		var bite = new AudioClip { name = "Bite" };
@@ -195,10 +195,10 @@ public static class Level {
 	public static bool Step(string line) {
 		var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
 		var frames = 1;
-		if (words.Count > 0 && int.TryParse(words[0], out frames))
+		if (words.Count > 0 && int.TryParse(words[0], out var count)) {
+			frames = count;
 			words.RemoveAt(0);
-		else
-			frames = 1;
+		}
 		var keys = new HashSet<KeyCode>();
 		var touches = new List<Touch>();
 		Vector2? click = null;
