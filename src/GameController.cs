@@ -310,9 +310,9 @@ public class GameController : MonoBehaviour
 		
 		GUI.Box(new Rect(Screen.width*0.006f,Screen.height*0.006f,Screen.width*0.99f, Screen.height*0.16f),"",guiSkin.customStyles[9]);
 		
-		// Escape toggles the pause state too. Radar and attack controls are hidden on every
-		// toggle, and only the Resume button shows them again.
-		if (GUI.Button (new Rect (Screen.width * 0.029f, Screen.height * 0.095f, Screen.width * 0.06f, Screen.height * 0.09f), "", guiSkin.customStyles [1]) || Input.GetKeyDown (KeyCode.Escape)) {
+		// Escape toggles the pause state too, once a frame in the Repaint pass. Radar and attack
+		// controls are hidden on every toggle, and only the Resume button shows them again.
+		if (GUI.Button (new Rect (Screen.width * 0.029f, Screen.height * 0.095f, Screen.width * 0.06f, Screen.height * 0.09f), "", guiSkin.customStyles [1]) || (Input.GetKeyDown (KeyCode.Escape) && Event.current.type == EventType.Repaint)) {
 			radar1.SetActive (false);
 			Attack.SetActive (false);
 

@@ -24,7 +24,7 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// One frame as Unity runs it: Start once before the first Update, Update, due Invokes and
-		/// timed Destroys, OnGUI, then a requested level load.
+		/// timed Destroys, OnGUI for the Layout and then the Repaint event, then a requested level load.
 		/// </summary>
 		public static void Frame() {
 			Time.time += Time.deltaTime;
@@ -36,9 +36,12 @@ namespace UnityEngine {
 			timers.RemoveAll(t => t.due <= Time.time);
 			foreach (var timer in due)
 				timer.act();
-			GUI.drawn.Clear();
-			foreach (var script in Scripts())
-				Call(script, "OnGUI");
+			foreach (var type in new[] { EventType.Layout, EventType.Repaint }) {
+				Event.current = new Event { type = type };
+				GUI.drawn.Clear();
+				foreach (var script in Scripts())
+					Call(script, "OnGUI");
+			}
 			Input.before = new HashSet<KeyCode>(Input.held);
 			if (Application.requested is int level) {
 				Application.requested = null;
@@ -124,7 +127,13 @@ namespace UnityEngine {
 		public static void Save() { }
 	}
 
-	/// <summary>Draws nothing: records each call of the frame for the host to read.</summary>
+	/// <summary>The event that the current OnGUI call handles.</summary>
+	public class Event {
+		public static Event current;
+		public EventType type;
+	}
+
+	/// <summary>Draws nothing: records each call of the frame's last pass for the host to read.</summary>
 	public static class GUI {
 		public static GUISkin skin;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
@@ -134,9 +143,10 @@ namespace UnityEngine {
 			drawn.Add(("Box", style.name, position));
 		}
 
+		/// <summary>The frame's click is answered once, in the Repaint pass.</summary>
 		public static bool Button(Rect position, string text, GUIStyle style) {
 			drawn.Add(("Button", style.name, position));
-			return Input.click is Vector2 click && position.Contains(click);
+			return Event.current.type == EventType.Repaint && Input.click is Vector2 click && position.Contains(click);
 		}
 
 		public static void DrawTexture(Rect position, Texture image) {
@@ -187,6 +197,7 @@ namespace UnityEngine {
 	public enum PlayMode { StopSameLayer, StopAll }
 	public enum WrapMode { Once, Loop, ClampForever }
 	public enum AndroidActivityIndicatorStyle { Large }
+	public enum EventType { Layout, Repaint }
 
 	[Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeAll = 126 }
