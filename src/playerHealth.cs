@@ -29,6 +29,7 @@ public class playerHealth : MonoBehaviour
 	{
 	    Attack.SetActive(true);
 		PlayerPrefs.SetInt("GameOver",0);
+		Playermarna_bool = false;
 		Playermarna_bool1 = false;
 		// PlayerDie is static and shared; death triggers at zero or below.
 		PlayerDie = 1000;

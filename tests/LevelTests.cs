@@ -186,8 +186,9 @@ public class LevelTests {
 		Level.Step("");
 		Assert.Equal(0, PlayerPrefs.GetInt("GameOver"));
 		Level.Step("click:100,425");
-		Level.Step("");
+		Level.Step("5");
 		Assert.Equal((1, 1f, 1000), (Application.loadedLevel, Time.timeScale, playerHealth.PlayerDie));
+		Assert.True(Built("Health1").activeSelf);
 	}
 
 	[Fact]
