@@ -83,14 +83,15 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		// Repeats every frame while dead, restarting the death clip and scheduling another Destroy
-		// each time.
+		// Runs once: the script then turns itself off, so the death clip and the Destroy are not
+		// started again each frame.
 		if(enemyHealth<=0){		
 			
 			
 			model.animation.Stop(attackAnim.name);
 			model.animation.Play(deathAnimation.name);
 			Destroy(EnemyDestroy,5.5f);
+			enabled = false;
 			return;
 		}
 		
@@ -103,11 +104,14 @@ public class StaticEnemyAI1 : MonoBehaviour {
 			model.animation.Play(idleAnim.name);
 		}
 		else{
-			// Freezes fully while the player is within range, so MovePosition below has no effect
-			// then.
-			if(Vector3.Distance(playerForDist.position, enemyForDist.position) <= enemyActivationDistance){
+			// Freezes fully while the player is out of range, so MovePosition below has no effect
+			// then; within range only Y is frozen, which also lifts the freeze of a pause.
+			if(Vector3.Distance(playerForDist.position, enemyForDist.position) > enemyActivationDistance){
 				rigidbody.constraints=RigidbodyConstraints.FreezeAll;
 		}
+			else{
+				rigidbody.constraints=RigidbodyConstraints.FreezePositionY;
+			}
 		
 			// Runs whenever not paused and the player is alive, with no outer range check.
 			if(Vector3.Distance(_me.position, player.position) > attackDist){

@@ -130,6 +130,8 @@ public class LevelTests {
 		Level.Start("1");
 		var sniper = Built("Sniper");
 		Level.Step("player:60,0");
+		Assert.Equal(20, sniper.transform.position.x);
+		Level.Step("player:45,0");
 		Assert.True(sniper.transform.position.x > 20);
 		Assert.True(sniper.animation.IsPlaying("runAnim"));
 		Level.Step("player:24,0");
@@ -139,6 +141,9 @@ public class LevelTests {
 		Assert.DoesNotContain(sniper.animation.Cast<AnimationState>(), s => s.enabled);
 		Assert.Equal(RigidbodyConstraints.FreezeAll, sniper.rigidbody.constraints);
 		Level.Step("Escape");
+		var stopped = sniper.transform.position.x;
+		Level.Step("player:40,0");
+		Assert.True(sniper.transform.position.x > stopped);
 		Level.Step("set:GameController.playerHealth=0");
 		Assert.True(sniper.animation.IsPlaying("idleAnim"));
 		Level.Step("set:GameController.playerHealth=1000 set:Sniper.enemyHealth=0");
