@@ -123,8 +123,7 @@ public class StaticEnemyAI : MonoBehaviour {
 		}
 		
 		
-		// Out of range the body is fully frozen, yet the movement block below still runs every
-		// frame.
+		// Out of range the body is fully frozen.
 		if(Vector3.Distance(playerForDist.position, enemyForDist.position) > enemyActivationDistance){
 			rigidbody.constraints=RigidbodyConstraints.FreezeAll;
 		}
@@ -193,8 +192,10 @@ public class StaticEnemyAI : MonoBehaviour {
 		}
 		
 		
-		// Runs every frame after the range branches, turning and moving the model again with the
-		// current localSpeed; at attack range localSpeed is 0, so only rotation changes.
+		// Runs after the range branches only within attackDist, where localSpeed is 0, so only
+		// rotation changes; the chase branch turns and moves the enemy itself, and out of range it
+		// stays still and silent.
+		if(Vector3.Distance(_me.position, player.position) <= attackDist){
 		gameObject.rigidbody.useGravity=true;
 		// Set weaponLayer to 1
 		model.animation[attackAnim.name].layer = 1;
@@ -212,6 +213,7 @@ public class StaticEnemyAI : MonoBehaviour {
 			isZombieHit=true;
 			Invoke("ZombieHitPlayer",1.2f);
 		} 	
+		}
 	}
 	
 	public virtual void resetFlag(){

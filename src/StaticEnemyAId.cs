@@ -53,8 +53,7 @@ public class StaticEnemyAId : MonoBehaviour {
 	
 	public virtual void Update () {
 
-		// Beyond enemyActivationDistance, 60 units, the body is frozen; the trailing movement
-		// block still runs.
+		// Beyond enemyActivationDistance, 60 units, the body is frozen.
 		if(Vector3.Distance(playerForDist.position, enemyForDist.position) > enemyActivationDistance){
 			rigidbody.constraints=RigidbodyConstraints.FreezeAll;
 		}
@@ -100,7 +99,9 @@ public class StaticEnemyAId : MonoBehaviour {
 		}
 		
 		
-		// Repeats the turn-and-move step every frame regardless of range branch.
+		// Repeats the turn step only within attackDist, where localSpeed is 0; the chase branch
+		// moves the enemy itself.
+		if(Vector3.Distance(_me.position, player.position) <= attackDist){
 		gameObject.rigidbody.useGravity=true;
 		model.animation[attackAnim.name].layer = 1;
 		model.rotation= Quaternion.Slerp(model.rotation , Quaternion.LookRotation(player.position-model.position) , Time.deltaTime*9);
@@ -113,6 +114,7 @@ public class StaticEnemyAId : MonoBehaviour {
 			isZombieHit=true;
 			Invoke("ZombieHitPlayer",1.2f);
 		} 	
+		}
 	}
 	
 	public virtual void resetFlag(){

@@ -88,7 +88,7 @@ public class LevelTests {
 		Level.Start("1");
 		var dino = Built("Dino");
 		Level.Step("");
-		Assert.True(dino.transform.position.z < 40);
+		Assert.Equal(0.5f, Vector3.Distance(new Vector3(0, 0, 40), dino.transform.position), 3);
 		Level.Step("player:0,36");
 		Assert.Equal(999, playerHealth.PlayerDie);
 		Assert.True(dino.animation.IsPlaying("attackAnim"));
@@ -120,9 +120,10 @@ public class LevelTests {
 	[Fact]
 	public void EnemiesBeyondTheirActivationDistanceStayPut() {
 		Level.Start("1");
-		Level.Step("5 player:0,-200");
+		Level.Step("15 player:0,-200");
 		Assert.Equal("(0, 0, 40)", Built("Dino").transform.position.ToString());
 		Assert.Equal("(-40, 0, 0)", Built("Chaser").transform.position.ToString());
+		Assert.Empty(AudioSource.played);
 	}
 
 	[Fact]
@@ -161,7 +162,7 @@ public class LevelTests {
 		Level.Step("player:-30,0");
 		Assert.True(chaser.transform.position.x > -40);
 		Assert.Equal(1000, playerHealth.PlayerDie);
-		Level.Step("6");
+		Level.Step("11");
 		Assert.True(chaser.animation.IsPlaying("attackAnim"));
 		Assert.True(playerHealth.PlayerDie < 1000);
 	}
