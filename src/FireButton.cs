@@ -27,11 +27,11 @@ public class FireButton : MonoBehaviour
     int touchCount;
     bool istexFire=true;
     /// <summary>
-    /// These are read once when the component is created, so the touch area does not follow a later
-    /// change of resolution.
+    /// These are read once in Start, so the touch area does not follow a later change of
+    /// resolution.
     /// </summary>
-    float SW=Screen.width;
-    float SH=Screen.height;
+    float SW;
+    float SH;
     Rect rectFire;
     public AnimationClip shoot1FrontPlayerAnim;
     public AnimationClip shootCrouchPlayerAnim;
@@ -110,6 +110,8 @@ public class FireButton : MonoBehaviour
 		aim = false;
 		reloading = false; startFireSound=true;
 		
+		 SW=Screen.width;
+		 SH=Screen.height;
 		 // Every edge is a fraction of screen height, keeping the area square: at 1280x800 it is
 		 // 172.8 pixels wide, with its left edge at 1280 - 189.6 = 1090.4 and its bottom at 80.
 		 rectFire = new Rect(SW - SH*0.237f, SH-SH*0.9f, SH*0.216f, SH*0.216f);

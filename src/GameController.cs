@@ -6,8 +6,8 @@ using UnityEngine;
 public class GameController : MonoBehaviour
 {
 	private Texture targetPointer;
-	private float SW = Screen.width;
-	private float SH = Screen.height;
+	private float SW;
+	private float SH;
 
 	public GUISkin guiSkin;
 	
@@ -132,8 +132,10 @@ public class GameController : MonoBehaviour
 		isPause = false;
 		score = 0;
 
-		// Health bar geometry scales with the screen height read when this component was created.
+		// Health bar geometry scales with the screen height read here.
 		// At SH = 720 this gives width 239, height 30, X 122 and Y 46.
+		SW = Screen.width;
+		SH = Screen.height;
 		btnHealthWidth = (int)(SH * 0.332f);
 		btnHealthHeight = (int)(SH * 0.043f);
 		btnHealthX = (int)(SH * 0.170f);

@@ -18,12 +18,9 @@ public class healthbar : MonoBehaviour {
 	public float clockFGMaxWidth;
 	private float btnHealthX;
 	
-	public healthbar() {
+	public virtual void Start () {
 		SW = Screen.width;
 		SH = Screen.height;
-	}
-	
-	public virtual void Start () {
 		Debug.Log (currentHealth);
 		currentHealth = 100;
 		clockFGMaxWidth = clockFG.width;
