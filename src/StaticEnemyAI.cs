@@ -19,10 +19,10 @@ public class StaticEnemyAI : MonoBehaviour {
 	public GameObject family;
 	public GameObject bloodEffect1;
 	
+	public int sodaHealth = 9;
 	/// <summary>
 	/// Static, so every instance of this script shares one health value; Start resets it to 100.
 	/// </summary>
-	public int sodaHealth = 9;
 	public static int enemyHealth;
 	public AnimationClip deathAnim;
 	public AnimationClip runAnim;
@@ -115,8 +115,8 @@ public class StaticEnemyAI : MonoBehaviour {
 			family1.SetActive(true);		
 			EnemyDestroy.SetActive(false);
 			if(instRagDoll){
-				var Reg = (GameObject)Instantiate(Regdoll, EnemyPos.transform.position,EnemyPos.transform.rotation);
-				Destroy(Reg, 5);
+				var ragdoll = Instantiate(Regdoll, EnemyPos.transform.position,EnemyPos.transform.rotation);
+				Destroy(ragdoll, 5);
 				resetFlag();
 				Invoke("setFlag",2);
 			}
@@ -147,7 +147,7 @@ public class StaticEnemyAI : MonoBehaviour {
 
           		model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
  				var fwd = model.TransformDirection(0, 0,localSpeed);
-				rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd * Time.deltaTime);
+				rigidbody.MovePosition(rigidbody.position + fwd * Time.deltaTime);
 				model.animation.Play(runAnim.name);
 			}
 			else if(Vector3.Distance(_me.position, player.position) <= attackDist){
@@ -204,7 +204,7 @@ public class StaticEnemyAI : MonoBehaviour {
 		model.rotation= Quaternion.Slerp(model.rotation , Quaternion.LookRotation(player.position-model.position) , Time.deltaTime*9);
 		 model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 		 var fwdStep = model.TransformDirection(0, 0,localSpeed);
-		rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwdStep * Time.deltaTime);
+		rigidbody.MovePosition(rigidbody.position + fwdStep * Time.deltaTime);
 		model.animation.Play(runAnim.name);
 		isZombieRun=false; 
 		// isZombieHit gates the attack sound: one Invoke is pending at a time and ZombieHitPlayer
@@ -244,9 +244,8 @@ public class StaticEnemyAI : MonoBehaviour {
 			return;
 
 		model.animation.Play(attackAnim.name);
-		GameObject go;
 		if(blood_Bool){
-			go=Instantiate(bloodEffect, bloodEffect1.transform.position, transform.rotation)as GameObject;
+			Instantiate(bloodEffect, bloodEffect1.transform.position, transform.rotation);
 		}
 		rigidbody.constraints= RigidbodyConstraints.FreezeAll;
 		// Subtracting 0.05 then casting to int truncates toward zero: 100 becomes 99.95 then 99,
@@ -260,7 +259,7 @@ public class StaticEnemyAI : MonoBehaviour {
 		model.rotation= Quaternion.Slerp(model.rotation , Quaternion.LookRotation(player.position-model.position) , Time.deltaTime*9);
 		 model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 		var fwd = model.TransformDirection(0, 0,localSpeed);
-		rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd * Time.deltaTime);
+		rigidbody.MovePosition(rigidbody.position + fwd * Time.deltaTime);
 		// Plays run right after attack, so on the same layer the run clip replaces the attack
 		// clip.
 		model.animation.Play(runAnim.name);

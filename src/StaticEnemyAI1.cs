@@ -125,7 +125,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 	    
           		model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
  				var fwd = model.TransformDirection(0, 0,localSpeed);
-				rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd * Time.deltaTime);
+				rigidbody.MovePosition(rigidbody.position + fwd * Time.deltaTime);
 				model.animation.Play(runAnim.name);
 			 
 			}
@@ -178,7 +178,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 		 model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 		
 		var fwd = model.TransformDirection(0, 0,localSpeed);
-		rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd * Time.deltaTime);
+		rigidbody.MovePosition(rigidbody.position + fwd * Time.deltaTime);
 		model.animation.Play(runAnim.name);
 		isZombieRun=false; 
 		if(!isZombieHit){ 
@@ -206,7 +206,7 @@ public class StaticEnemyAI1 : MonoBehaviour {
 		model.rotation= Quaternion.Slerp(model.rotation , Quaternion.LookRotation(player.position-model.position) , Time.deltaTime*9);
 		 model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 		
-		rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd1 * Time.deltaTime);
+		rigidbody.MovePosition(rigidbody.position + fwd1 * Time.deltaTime);
 		model.animation.Play(runAnim.name);
 		isZombieRun=false; 
 		if(!isZombieHit){ 

@@ -70,7 +70,7 @@ public class StaticEnemyAId : MonoBehaviour {
 
           		model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
  				var fwd = model.TransformDirection(0, 0,localSpeed);
-				rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd * Time.deltaTime);
+				rigidbody.MovePosition(rigidbody.position + fwd * Time.deltaTime);
 				model.animation.Play(runAnim.name);
 			}
 			else if(Vector3.Distance(_me.position, player.position) <= attackDist){
@@ -107,7 +107,7 @@ public class StaticEnemyAId : MonoBehaviour {
 		model.rotation= Quaternion.Slerp(model.rotation , Quaternion.LookRotation(player.position-model.position) , Time.deltaTime*9);
 		 model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 		 var fwdStep = model.TransformDirection(0, 0,localSpeed);
-		rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwdStep * Time.deltaTime);
+		rigidbody.MovePosition(rigidbody.position + fwdStep * Time.deltaTime);
 		model.animation.Play(runAnim.name);
 		isZombieRun=false; 
 		if(!isZombieHit){ 
@@ -144,7 +144,7 @@ public class StaticEnemyAId : MonoBehaviour {
 		model.rotation= Quaternion.Slerp(model.rotation , Quaternion.LookRotation(player.position-model.position) , Time.deltaTime*9);
 		 model.eulerAngles = new Vector3(0, model.eulerAngles.y, 0);
 		var fwd = model.TransformDirection(0, 0,localSpeed);
-		rigidbody.MovePosition(new Vector3(rigidbody.position.x, rigidbody.position.y, rigidbody.position.z) + fwd * Time.deltaTime);
+		rigidbody.MovePosition(rigidbody.position + fwd * Time.deltaTime);
 		model.animation.Play(runAnim.name);
 		isZombieRun=false; 
 		if(!isZombieHit){ 
