@@ -116,27 +116,14 @@ public class FireButton : MonoBehaviour
 		 // 172.8 pixels wide, with its left edge at 1280 - 189.6 = 1090.4 and its bottom at 80.
 		 rectFire = new Rect(SW - SH*0.237f, SH-SH*0.9f, SH*0.216f, SH*0.216f);
 		
-		// The texture inset is rebuilt one field at a time: x at 80% of width, y at 10% of height,
-		// and both width and height at 10% of screen width.
-		float s = Screen.width * 0.8f;
-		Rect p = guiTexture.pixelInset;
-		p.x = s;
-		guiTexture.pixelInset = p;
-		
-		float S1 = Screen.height * 0.1f;
-		Rect P1 = guiTexture.pixelInset;
-		P1.y = S1;
-		guiTexture.pixelInset = P1;
-		
-		float S2 = Screen.width * 0.1f;
-		Rect P2 = guiTexture.pixelInset;
-		P2.width = S2;
-		guiTexture.pixelInset = P2;
-		
-		float S3 = Screen.width * 0.1f;
-		Rect P3 = guiTexture.pixelInset;
-		P3.height = S3;
-		guiTexture.pixelInset = P3;
+		// The texture inset: x at 80% of width, y at 10% of height, and both width and height at
+		// 10% of screen width.
+		Rect inset = guiTexture.pixelInset;
+		inset.x = Screen.width * 0.8f;
+		inset.y = Screen.height * 0.1f;
+		inset.width = Screen.width * 0.1f;
+		inset.height = Screen.width * 0.1f;
+		guiTexture.pixelInset = inset;
 		
     }
     public virtual void Update()
@@ -199,11 +186,11 @@ public class FireButton : MonoBehaviour
         // This will scale all GUI rendering by the change
 		
         // in screen size since native_width/height was defined.
-		float _nativeWidth = Screen.width/native_width;
-        float _nativeHeight = Screen.height/native_height;
+		float widthScale = Screen.width/native_width;
+        float heightScale = Screen.height/native_height;
         // The scale only affects GUI calls made after this point in the same pass, so the box
         // above is drawn unscaled.
-        GUI.matrix = Matrix4x4.TRS (new Vector3(0, 0, 0),Quaternion.identity,new Vector3(_nativeWidth ,_nativeHeight, 1)); 
+        GUI.matrix = Matrix4x4.TRS (new Vector3(0, 0, 0),Quaternion.identity,new Vector3(widthScale ,heightScale, 1)); 
     }
 	
 	public virtual void Sniper_Enemy ()
