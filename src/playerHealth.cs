@@ -38,7 +38,7 @@ public class playerHealth : MonoBehaviour
 		model.animation[AttackAnim.name].wrapMode = WrapMode.Once;
 		model.animation[IdelAnim.name].wrapMode = WrapMode.Once;
 		// The cast truncates the z scale, e.g. 2.7 becomes 2.
-		maxHealthBarSize = ((int)(Health1.transform.localScale.z) );
+		maxHealthBarSize = (int)Health1.transform.localScale.z;
 		Health2.SetActive(false);
 		Health3.SetActive(false);
 		Health4.SetActive(false);
