@@ -36,7 +36,7 @@ public class healthbar : MonoBehaviour {
 	public virtual void OnGUI () {
 		GUI.skin = guiSkin;
 		if (playerHealth.PlayerDie <= 1000 && playerHealth.PlayerDie >= 0) {
-			clockBGWidth = ((Screen.width * 0.292f) / 10);
+			clockBGWidth = Screen.width * 0.292f / 10;
 			// At zero neither branch runs, so newBarWidth keeps its last value.
 			if (playerHealth.PlayerDie > 0)
 				if (playerHealth.PlayerDie == 1000) {

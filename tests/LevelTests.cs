@@ -1,5 +1,5 @@
-// One test a job of the level, then the rules the jobs rest on. Each test loads the level as the
-// start does and drives it with the start's input lines.
+// One test for each thing the level does, then the rules those rest on. Each test loads the level
+// as the start does and drives it with the start's input lines.
 using System;
 using System.Linq;
 using System.Reflection;
